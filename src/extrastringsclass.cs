@@ -40,10 +40,27 @@ namespace extrastrings
 			return value.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&#39;");
 		}
 		
-		public static void extra_strings_webgl(string banner,string url,string AppId)
+		/// <summary>
+		/// The pre-roll script, opened by webgl or webplayer.
+		/// </summary>
+		private static void extra_strings(string opener,string banner,string url,string AppId)
 		{
 			// A null argument stays null and concatenates as an empty string.
-			Application.ExternalEval(webgl+"\n                    w.idnetPrerollCallback = function(callback){\n\t\t\t\t\t\tcallback(domElt, '"+escape_js(banner)+"', '"+escape_js(url)+"', '"+escape_js(AppId)+"');\n\t\t\t\t\t};"+ads_js);
+			Application.ExternalEval(opener+"\n                    w.idnetPrerollCallback = function(callback){\n\t\t\t\t\t\tcallback(domElt, '"+escape_js(banner)+"', '"+escape_js(url)+"', '"+escape_js(AppId)+"');\n\t\t\t\t\t};"+ads_js);
+		}
+		
+		public static void extra_strings_webgl(string banner,string url,string AppId)
+		{
+			extra_strings(webgl,banner,url,AppId);
+		}
+		
+		/// <summary>
+		/// Hands the page OpenInNewTab and the alertify script at set-up, before any newtab_webplayer, then the pre-roll.
+		/// </summary>
+		public static void extra_strings_webplayer(string banner,string url,string AppId)
+		{
+			Application.ExternalEval(dom_injector_webplayer);
+			extra_strings(webplayer,banner,url,AppId);
 		}
 		
 		public static void newtab_webgl(string url)

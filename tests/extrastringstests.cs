@@ -47,5 +47,21 @@ namespace extrastrings.tests
 		{
 			Assert.Equal("console id.net\nopen https://www.id.net/p?a=1&b=2", run(() => extrastringsclass.newtab_webgl("https://www.id.net/p?a=1&b=2"), "var c = document.getElementById('canvas'); c.onclick(); c.onclick(); log.join('\\n')"));
 		}
+		
+		[Fact]
+		public void extra_strings_webplayer_loads_the_dialog_and_hands_the_player_to_the_preroll()
+		{
+			var got = run(() => extrastringsclass.extra_strings_webplayer("b", "u", "a"), preroll);
+			Assert.Contains("append //cdn.example/studio/alertify.js/src/alertify.js\n", got);
+			Assert.EndsWith("\nunityPlayer|b|u|a", got);
+		}
+		
+		[Fact]
+		public void newtab_webplayer_confirms_the_escaped_name_then_opens_the_url()
+		{
+			var got = run(() => { extrastringsclass.extra_strings_webplayer("", "", ""); extrastringsclass.newtab_webplayer("<b>Al's</b>", "https://www.id.net/p"); }, "timers.forEach(function (f) { f(); }); log.join('\\n')");
+			Assert.Contains("&lt;b&gt;Al&#39;s&lt;/b&gt;", got);
+			Assert.EndsWith("\nopen https://www.id.net/p", got);
+		}
 	}
 }
